@@ -244,7 +244,7 @@ namespace NewsPaper
 							if (alpha != 0) // 0 == pure background (not transparent)
 							{
 								// blending alpha value * ([255,-1,255], 0, [-255,1,-255])
-								paletti[i] = (byte)(((paletti[i] - 255) * alpha >> 8) + 255);
+								paletti[i] = (byte)(((paletti[i] - 255) * (255 - alpha) >> 8) + 255);
 							}
 						}
 					}
@@ -295,15 +295,15 @@ namespace NewsPaper
 								break;
 							case 32:
 								index = y * image_stride + x * 4;
-								gray_pixel = ToGrayScale(inbits[index],
+								gray_pixel = ToGrayScale(inbits[index + 2],
 								                         inbits[index + 1],
-								                         inbits[index + 2]);
+								                         inbits[index]);
 								byte alpha = (byte)(255 - inbits[index + 3]);
 
 								if (alpha != 0)
 								{
 									// blending alpha value * ([255,-1,255], 0, [-255,1,-255])
-									gray_pixel = (byte)(((gray_pixel - 255) * alpha >> 8) + 255);
+									gray_pixel = (byte)(((gray_pixel - 255) * (255 - alpha) >> 8) + 255);
 								}
 								break;
 						}
