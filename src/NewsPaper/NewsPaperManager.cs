@@ -806,7 +806,7 @@ namespace NewsPaper
 
 			double tl = graybits[ny * gray_stride + nx];
 			double tmp;
-			double[] cols = { 1, 1, 1, 1 };
+			double[] cols = { tl, tl, tl, tl }; // a neighbour outside the picture takes its value
 			
 			// top
 			if (ny > 0)
