@@ -1,15 +1,14 @@
+using System;
 using System.IO;
 
 namespace NewsPaper
 {
-	public delegate void ProgressEventHandler(int percent);
-
 	/// <summary>
 	/// A FileStream that reports how much of the file has been read, 0..100.
 	/// </summary>
 	public class ProgressFileStream : FileStream
 	{
-		public event ProgressEventHandler OnProgress;
+		public event Action<int> OnProgress;
 
 		public ProgressFileStream(string path, FileMode mode)
 			: base(path, mode)

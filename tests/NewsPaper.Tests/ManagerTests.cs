@@ -67,7 +67,7 @@ namespace NewsPaper.Tests
 			Assert.Null(e.Result);
 		}
 
-		private Bitmap Make(int width, int height, System.Drawing.Color left, System.Drawing.Color right)
+		private Bitmap Picture(int width, int height, System.Drawing.Color left, System.Drawing.Color right)
 		{
 			Bitmap bmp = new Bitmap(width, height, PixelFormat.Format24bppRgb);
 			for (int y = 0; y < height; y++)
@@ -122,7 +122,7 @@ namespace NewsPaper.Tests
 		[Fact]
 		public void Open_MakesTheGrayOfEachPixel()
 		{
-			Open(Make(4, 2, System.Drawing.Color.FromArgb(200, 30, 10), System.Drawing.Color.FromArgb(10, 120, 250)), ImageFormat.Bmp);
+			Open(Picture(4, 2, System.Drawing.Color.FromArgb(200, 30, 10), System.Drawing.Color.FromArgb(10, 120, 250)), ImageFormat.Bmp);
 
 			int[,] gray = Pixels(manager.GrayImage);
 			Assert.Equal(NewsPaperManager.ToGrayScale(200, 30, 10), gray[0, 1]);
@@ -196,7 +196,7 @@ namespace NewsPaper.Tests
 		[Fact]
 		public void Make_DrawsDotsWhereThePictureIsDark()
 		{
-			Open(Make(64, 24, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
+			Open(Picture(64, 24, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
 
 			Bitmap res = Create(Setting());
 			Assert.Equal(PixelFormat.Format1bppIndexed, res.PixelFormat);
@@ -208,7 +208,7 @@ namespace NewsPaper.Tests
 		[Fact]
 		public void Make_AntiAliasBlendsTheDotsEdges()
 		{
-			Open(Make(64, 24, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
+			Open(Picture(64, 24, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
 			NewsPaperManager.DrawSetting ds = Setting();
 			ds.antiarias = true;
 
@@ -222,7 +222,7 @@ namespace NewsPaper.Tests
 		[Fact]
 		public void Make_CancelEndsCancelled()
 		{
-			Open(Make(400, 400, System.Drawing.Color.Gray, System.Drawing.Color.Black), ImageFormat.Bmp);
+			Open(Picture(400, 400, System.Drawing.Color.Gray, System.Drawing.Color.Black), ImageFormat.Bmp);
 
 			RunWorkerCompletedEventArgs e = Run(done =>
 			{
@@ -237,11 +237,11 @@ namespace NewsPaper.Tests
 		public void Make_BipolarLeavesOnlyTheMaxAndMinDot()
 		{
 			NewsPaperManager.DrawSetting ds = Setting();
-			Open(Make(48, 48, System.Drawing.Color.Black, System.Drawing.Color.Black), ImageFormat.Bmp);
+			Open(Picture(48, 48, System.Drawing.Color.Black, System.Drawing.Color.Black), ImageFormat.Bmp);
 			int[,] black = Pixels(Create(ds));
 
 			ds.bipolar = true;
-			Open(Make(48, 48, System.Drawing.Color.FromArgb(100, 100, 100), System.Drawing.Color.FromArgb(200, 200, 200)), ImageFormat.Bmp);
+			Open(Picture(48, 48, System.Drawing.Color.FromArgb(100, 100, 100), System.Drawing.Color.FromArgb(200, 200, 200)), ImageFormat.Bmp);
 			int[,] pixels = Pixels(Create(ds));
 			for (int y = 0; y < 48; y++)
 				for (int x = 0; x < 12; x++)
@@ -253,10 +253,10 @@ namespace NewsPaper.Tests
 		public void Make_DensityDarkens()
 		{
 			NewsPaperManager.DrawSetting ds = Setting();
-			Open(Make(48, 48, System.Drawing.Color.Black, System.Drawing.Color.Black), ImageFormat.Bmp);
+			Open(Picture(48, 48, System.Drawing.Color.Black, System.Drawing.Color.Black), ImageFormat.Bmp);
 			int[,] black = Pixels(Create(ds));
 
-			Open(Make(48, 48, System.Drawing.Color.White, System.Drawing.Color.White), ImageFormat.Bmp);
+			Open(Picture(48, 48, System.Drawing.Color.White, System.Drawing.Color.White), ImageFormat.Bmp);
 			Assert.Equal(0, Count(Pixels(Create(ds)), 0, 48));
 			ds.density = 255;
 			Assert.Equal(black, Pixels(Create(ds)));
@@ -267,7 +267,7 @@ namespace NewsPaper.Tests
 		{
 			NewsPaperManager.DrawSetting ds = Setting();
 			ds.maxdot = 50;
-			Open(Make(48, 48, System.Drawing.Color.Black, System.Drawing.Color.Black), ImageFormat.Bmp);
+			Open(Picture(48, 48, System.Drawing.Color.Black, System.Drawing.Color.Black), ImageFormat.Bmp);
 			int[,] still = Pixels(Create(ds));
 			ds.pos_x = 3;
 			ds.pos_y = 2;
@@ -285,7 +285,7 @@ namespace NewsPaper.Tests
 			System.Drawing.Color fore = System.Drawing.Color.FromArgb(200, 0, 100);
 			System.Drawing.Color back = System.Drawing.Color.FromArgb(0, 250, 255);
 			Assert.Throws<NullReferenceException>(() => manager.ConvertColor(fore, back));
-			Open(Make(16, 16, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
+			Open(Picture(16, 16, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
 
 			Create(Setting());
 			manager.ConvertColor(fore, back);
@@ -310,7 +310,7 @@ namespace NewsPaper.Tests
 		[InlineData(ImageType.HDP, 0.9f, true)]
 		public void Save_WritesEachType(ImageType type, object option, bool antiarias)
 		{
-			Open(Make(40, 30, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
+			Open(Picture(40, 30, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
 			NewsPaperManager.DrawSetting ds = Setting();
 			ds.antiarias = antiarias;
 			Create(ds);
