@@ -55,20 +55,6 @@ namespace System.Windows.Media.Imaging
         {
             bmp.Save(stream, format);
         }
-
-        /// <summary>
-        /// Draws a picture into a 24-bit copy, for the codecs that take no palette.
-        /// </summary>
-        internal static Bitmap ToRgb(Bitmap bmp)
-        {
-            Bitmap rgb = new Bitmap(bmp.Width, bmp.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-            rgb.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
-            using (Graphics g = Graphics.FromImage(rgb))
-            {
-                g.DrawImage(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
-            }
-            return rgb;
-        }
     }
 
     public sealed class BmpBitmapEncoder : BitmapEncoder
@@ -117,7 +103,7 @@ namespace System.Windows.Media.Imaging
 
         internal override void Encode(Bitmap bmp, Stream stream)
         {
-            using (Bitmap rgb = ToRgb(bmp))
+            using (Bitmap rgb = BitmapSource.Redraw(bmp, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
             {
                 base.Encode(rgb, stream);
             }
@@ -135,7 +121,7 @@ namespace System.Windows.Media.Imaging
             string tmp = Path.GetTempFileName();
             try
             {
-                using (Bitmap rgb = ToRgb(bmp))
+                using (Bitmap rgb = BitmapSource.Redraw(bmp, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
                 {
                     rgb.Save(tmp + ".bmp", ImageFormat.Bmp);
                 }

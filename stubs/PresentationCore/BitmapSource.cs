@@ -91,14 +91,10 @@ namespace System.Windows.Media.Imaging
                 case System.Drawing.Imaging.PixelFormat.Format32bppArgb:
                     break;
                 default:
-                    Bitmap argb = new Bitmap(bmp.Width, bmp.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                    using (Graphics g = Graphics.FromImage(argb))
+                    using (Bitmap argb = Redraw(bmp, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
                     {
-                        g.DrawImage(bmp, rect);
+                        return FromBitmap(argb);
                     }
-                    argb.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
-                    bmp = argb;
-                    break;
             }
 
             BitmapData data = bmp.LockBits(rect, ImageLockMode.ReadOnly, bmp.PixelFormat);
@@ -117,6 +113,23 @@ namespace System.Windows.Media.Imaging
             float dpiY = bmp.VerticalResolution > 0 ? bmp.VerticalResolution : 96;
             return new BitmapSource(bmp.Width, bmp.Height, dpiX, dpiY, new PixelFormat(bmp.PixelFormat),
                                     new BitmapPalette(colors), pixels, data.Stride);
+        }
+
+        /// <summary>
+        /// Draws a picture into a copy of another layout, at the same resolution where it has one.
+        /// </summary>
+        internal static Bitmap Redraw(Bitmap bmp, System.Drawing.Imaging.PixelFormat format)
+        {
+            Bitmap copy = new Bitmap(bmp.Width, bmp.Height, format);
+            if (bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0)
+            {
+                copy.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+            }
+            using (Graphics g = Graphics.FromImage(copy))
+            {
+                g.DrawImage(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+            }
+            return copy;
         }
 
         /// <summary>

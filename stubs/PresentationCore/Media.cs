@@ -34,9 +34,6 @@ namespace System.Windows.Media
     {
         public static PixelFormat Default { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.DontCare); } }
         public static PixelFormat Indexed1 { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.Format1bppIndexed); } }
-        public static PixelFormat Indexed4 { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.Format4bppIndexed); } }
         public static PixelFormat Indexed8 { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.Format8bppIndexed); } }
-        public static PixelFormat Bgr24 { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.Format24bppRgb); } }
-        public static PixelFormat Bgra32 { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.Format32bppArgb); } }
     }
 }
