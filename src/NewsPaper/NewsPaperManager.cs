@@ -209,6 +209,14 @@ namespace NewsPaper
 				BitmapSource source = decoder.Frames[0];
 				byte[] paletti = null;
 
+				// Gray-scale formats have no palette, and 32-bit formats other than BGRA
+				// (BGR, CMYK) hold no alpha in the fourth byte: read them as 32-bit BGRA.
+				if ((source.Format.BitsPerPixel <= 8 && source.Palette == null) ||
+				    (source.Format.BitsPerPixel == 32 && source.Format != PixelFormats.Bgra32))
+				{
+					source = new FormatConvertedBitmap(source, PixelFormats.Bgra32, null, 0);
+				}
+
 				// Cache the image meta-data for later use.
 				int width = source.PixelWidth;
 				int height = source.PixelHeight;
@@ -277,6 +285,10 @@ namespace NewsPaper
 						{
 							case 1:
 								index = inbits[y * image_stride + (x >> 3)] >> (7 - x % 8) & 1;
+								gray_pixel = paletti[index];
+								break;
+							case 2:
+								index = inbits[y * image_stride + (x >> 2)] >> ((~x & 3) << 1) & 3;
 								gray_pixel = paletti[index];
 								break;
 							case 4:

@@ -50,6 +50,12 @@ namespace System.Windows.Media.Imaging
             this.stride = stride;
         }
 
+        internal BitmapSource(BitmapSource source)
+            : this(source.PixelWidth, source.PixelHeight, source.DpiX, source.DpiY, source.Format,
+                   source.Palette, source.pixels, source.stride)
+        {
+        }
+
         public int PixelWidth { get; private set; }
         public int PixelHeight { get; private set; }
         public double DpiX { get; private set; }
@@ -164,14 +170,34 @@ namespace System.Windows.Media.Imaging
     public sealed class BitmapFrame : BitmapSource
     {
         internal BitmapFrame(BitmapSource source)
-            : base(source.PixelWidth, source.PixelHeight, source.DpiX, source.DpiY, source.Format,
-                   source.Palette, source.pixels, source.stride)
+            : base(source)
         {
         }
 
         public static BitmapFrame Create(BitmapSource source)
         {
             return new BitmapFrame(source);
+        }
+    }
+
+    /// <summary>
+    /// A picture redrawn in another pixel format.
+    /// </summary>
+    public sealed class FormatConvertedBitmap : BitmapSource
+    {
+        public FormatConvertedBitmap(BitmapSource source, PixelFormat destinationFormat,
+                                     BitmapPalette destinationPalette, double alphaThreshold)
+            : base(Convert(source, destinationFormat))
+        {
+        }
+
+        private static BitmapSource Convert(BitmapSource source, PixelFormat format)
+        {
+            using (Bitmap bmp = source.ToBitmap())
+            using (Bitmap copy = Redraw(bmp, format.Gdi))
+            {
+                return FromBitmap(copy);
+            }
         }
     }
 

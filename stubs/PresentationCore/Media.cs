@@ -28,6 +28,16 @@ namespace System.Windows.Media
         {
             get { return System.Drawing.Image.GetPixelFormatSize(Gdi); }
         }
+
+        public static bool operator ==(PixelFormat left, PixelFormat right)
+        {
+            return left.Gdi == right.Gdi;
+        }
+
+        public static bool operator !=(PixelFormat left, PixelFormat right)
+        {
+            return left.Gdi != right.Gdi;
+        }
     }
 
     public static class PixelFormats
@@ -35,5 +45,6 @@ namespace System.Windows.Media
         public static PixelFormat Default { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.DontCare); } }
         public static PixelFormat Indexed1 { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.Format1bppIndexed); } }
         public static PixelFormat Indexed8 { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.Format8bppIndexed); } }
+        public static PixelFormat Bgra32 { get { return new PixelFormat(System.Drawing.Imaging.PixelFormat.Format32bppArgb); } }
     }
 }

@@ -43,6 +43,12 @@ namespace NewsPaper.Tests
 				slider.Value = 20;
 				Assert.Equal(20, slider.Value);
 				Assert.Equal(3, changes);
+
+				// After a resize a click left of the thumb, which stands at 70 of 250 along the track, steps down.
+				slider.Width = 250;
+				typeof(SliderBox).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(slider, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 95, 9, 0) });
+				Assert.Equal(10, slider.Value);
 			}
 		}
 	}

@@ -111,7 +111,7 @@ namespace BrameRel.Control
             track_rc.Width = slider_rc.Right - track_rc.X - dec_width;
             track_rc.Height = 4;
             track_rc.Y = slider_rc.Top + (slider_rc.Height - track_rc.Height) / 2;
-            thumb_rc.X = slider_rc.X + spos;
+            MoveThumbPosition();
             thumb_rc.Y = slider_rc.Top + (slider_rc.Height - thumb_rc.Height) / 2;
             g.Dispose();
         }
