@@ -63,7 +63,7 @@ namespace NewsPaper
 		private void btnMake_Click(object sender, EventArgs e)
 		{
 			NewsPaperManager.DrawSetting ds = new NewsPaperManager.DrawSetting();
-			ds.antiarias = chkAntiAlias.Checked;
+			ds.antialias = chkAntiAlias.Checked;
 			ds.bipolar = chkBipolar.Checked;
 			ds.maxdot = sldMaxDot.Value;
 			ds.mindot = sldMinDot.Value;

@@ -207,7 +207,7 @@ namespace NewsPaper
 				                                             BitmapCreateOptions.None,
 				                                             BitmapCacheOption.Default);
 				BitmapSource source = decoder.Frames[0];
-				byte[] paletti = null;
+				byte[] palette = null;
 
 				// Gray-scale formats have no palette, and 32-bit formats other than BGRA
 				// (BGR, CMYK) hold no alpha in the fourth byte: read them as 32-bit BGRA.
@@ -232,10 +232,10 @@ namespace NewsPaper
 				// If it has a palette table, ...
 				if (bpp <= 8)
 				{
-					paletti = new byte[source.Palette.Colors.Count];
+					palette = new byte[source.Palette.Colors.Count];
 					
 					// Get a palette table and convert to gray-scale.
-					for (int i = 0; i < paletti.Length; ++i)
+					for (int i = 0; i < palette.Length; ++i)
 					{
 						System.Windows.Media.Color col = source.Palette.Colors[i];
 						byte alpha = (byte)(255 - col.A);
@@ -243,16 +243,16 @@ namespace NewsPaper
 						if (alpha == 255) // 255 == pure transparent
 						{
 							// pure white color == 255
-							paletti[i] = 255;
+							palette[i] = 255;
 						}
 						else
 						{
-							paletti[i] = ToGrayScale(col.R, col.G, col.B);
+							palette[i] = ToGrayScale(col.R, col.G, col.B);
 	
 							if (alpha != 0) // 0 == pure background (not transparent)
 							{
 								// blending alpha value * ([255,-1,255], 0, [-255,1,-255])
-								paletti[i] = (byte)(((paletti[i] - 255) * (255 - alpha) >> 8) + 255);
+								palette[i] = (byte)(((palette[i] - 255) * (255 - alpha) >> 8) + 255);
 							}
 						}
 					}
@@ -285,19 +285,19 @@ namespace NewsPaper
 						{
 							case 1:
 								index = inbits[y * image_stride + (x >> 3)] >> (7 - x % 8) & 1;
-								gray_pixel = paletti[index];
+								gray_pixel = palette[index];
 								break;
 							case 2:
 								index = inbits[y * image_stride + (x >> 2)] >> ((~x & 3) << 1) & 3;
-								gray_pixel = paletti[index];
+								gray_pixel = palette[index];
 								break;
 							case 4:
 								index = inbits[y * image_stride + (x >> 1)] >> ((~x & 1) << 2) & 15;
-								gray_pixel = paletti[index];
+								gray_pixel = palette[index];
 								break;
 							case 8:
 								index = inbits[y * image_stride + x];
-								gray_pixel = paletti[index];
+								gray_pixel = palette[index];
 								break;
 							case 24:
 								index = y * image_stride + x * 3;
@@ -344,12 +344,12 @@ namespace NewsPaper
 				grayimage.UnlockBits(bmdata);
 				
 				// Create a gray-scale palette table
-				ColorPalette paletti2 = grayimage.Palette;
+				ColorPalette graypalette = grayimage.Palette;
 				for (int i = 0; i < 255; i++)
 				{
-					paletti2.Entries[i] = System.Drawing.Color.FromArgb(i, i, i);
+					graypalette.Entries[i] = System.Drawing.Color.FromArgb(i, i, i);
 				}
-				grayimage.Palette = paletti2;
+				grayimage.Palette = graypalette;
 				grayimage.SetResolution((float)source.DpiX, (float)source.DpiY);
 				
 				// Store the image meta-data in local variable
@@ -378,7 +378,7 @@ namespace NewsPaper
 			// fill these variables with a whole source values
 			/* I know this part is really ugly but I think
 			 * it is faster than set these values from here directly. */
-			public bool antiarias;
+			public bool antialias;
 			public bool bipolar;
 			public double maxdot;
 			public double mindot;
@@ -411,7 +411,7 @@ namespace NewsPaper
 			DrawSetting ds = (DrawSetting)e.Argument;
 
 			// Set a newspaper screen pixel format
-			PixelFormat pf = (PixelFormat)(ds.antiarias ? 198659 : 196865);
+			PixelFormat pf = (PixelFormat)(ds.antialias ? 198659 : 196865);
 			resimage = new Bitmap(gray_width, gray_height, pf);
 
 			// result image -> unit to point
@@ -421,7 +421,7 @@ namespace NewsPaper
 					new Rectangle(0, 0, resimage.Width, resimage.Height),
 					ImageLockMode.WriteOnly, resimage.PixelFormat);
 			
-			if (ds.antiarias)
+			if (ds.antialias)
 			{
 				CreateAANewsPaper(ds);
 			}
@@ -572,7 +572,7 @@ namespace NewsPaper
 			
 			int index;
 			byte value;
-			if (!ds.antiarias)
+			if (!ds.antialias)
 			{
 				// draw one bit_pixel
 
@@ -783,10 +783,10 @@ namespace NewsPaper
 			double rad = ds.dpi / (2.0f * ds.dots);
 			
 			SetProgressMaximum(gray_height + (int)rad + ds.pos_y);
-			double liney0 = -ds.pos_y; // real padding value y
-			double liney1 = -ds.pos_x; // real padding value x
+			double padding_y = -ds.pos_y; // real padding value y
+			double padding_x = -ds.pos_x; // real padding value x
 			
-			for (double by = liney0; by < gray_height + rad; by += 2 * rad)
+			for (double by = padding_y; by < gray_height + rad; by += 2 * rad)
 			{
 				if (currentworker.CancellationPending)
 				{
@@ -796,9 +796,9 @@ namespace NewsPaper
 				
 				// Update progress bar
 				// This is not precise value but calculated
-				SetProgressValue((int)(by - liney0));
+				SetProgressValue((int)(by - padding_y));
 				
-				for (double bx = liney1; bx < gray_width + rad; bx += 2 * rad)
+				for (double bx = padding_x; bx < gray_width + rad; bx += 2 * rad)
 				{
 					DrawAACircle(ds, bx, by, rad);
 					DrawAACircle(ds, bx + rad, by + rad, rad);
@@ -925,8 +925,8 @@ namespace NewsPaper
 			/* for small area, always blend each pixel. */
 			bool bigsmooth = (r <= 3 ? false : true);
 			
-			const int optimize = 4; // antialiasing count
-			bool[] dotmap = new bool[optimize];
+			const int samples = 4; // antialiasing count
+			bool[] dotmap = new bool[samples];
 
 			int param;
 			
@@ -947,18 +947,18 @@ namespace NewsPaper
 
 			double r2 = r * r; // r^2이 된다.
 
-			for (double _dby = left; _dby <= right; _dby++)
+			for (double _dbx = left; _dbx <= right; _dbx++)
 			{
-				_x = Math.Pow(_dby - x, 2);
-				_dx = Math.Pow(_dby - x + 1, 2);
+				_x = Math.Pow(_dbx - x, 2);
+				_dx = Math.Pow(_dbx - x + 1, 2);
 				
-				for (double _dbx = top; _dbx <= bottom; _dbx++)
+				for (double _dby = top; _dby <= bottom; _dby++)
 				{
-					_y = Math.Pow(_dbx - y, 2);
-					_dy = Math.Pow(_dbx - y + 1, 2);
+					_y = Math.Pow(_dby - y, 2);
+					_dy = Math.Pow(_dby - y + 1, 2);
 
 					// 타원 Length 공식으로 그려짐
-					Array.Clear(dotmap, 0, optimize);
+					Array.Clear(dotmap, 0, samples);
 					if (!bigsmooth)
 					{
 						dotmap[0] = true;
@@ -998,7 +998,7 @@ namespace NewsPaper
 					else if (param == 4)
 					{	
 						// Complete pixel
-						this.DrawPixel(ds, (int)_dby, (int)_dbx, 255);
+						this.DrawPixel(ds, (int)_dbx, (int)_dby, 255);
 					}
 					else
 					{
@@ -1007,10 +1007,10 @@ namespace NewsPaper
 						
 						for (double m = 0; m < 1.0; m += 0.2)
 							for (double n = 0; n < 1.0; n += 0.2)
-								if (Math.Pow(_dby + m - x, 2) + Math.Pow(_dbx + n - y, 2) < r2)
+								if (Math.Pow(_dbx + m - x, 2) + Math.Pow(_dby + n - y, 2) < r2)
 									brightness++;
 
-						DrawPixel(ds, (int)_dby, (int)_dbx, (byte)(255 * brightness / 25));
+						DrawPixel(ds, (int)_dbx, (int)_dby, (byte)(255 * brightness / 25));
 					}
 				}
 			}
@@ -1020,7 +1020,7 @@ namespace NewsPaper
 		{
 			BackgroundWorker bw = new BackgroundWorker();
 			
-			bw.DoWork += SaveImageWorker;
+			bw.DoWork += SaveImageWork;
 			bw.RunWorkerCompleted += oncomplete;
 
 			bw.RunWorkerAsync(new object[] { path, type, option });
@@ -1028,7 +1028,7 @@ namespace NewsPaper
 			return true;
 		}
 		
-		private void SaveImageWorker(object sender, DoWorkEventArgs e)
+		private void SaveImageWork(object sender, DoWorkEventArgs e)
 		{
 			object[] args = (object[])e.Argument;
 			string path = (string)args[0];
@@ -1054,7 +1054,7 @@ namespace NewsPaper
 				colors.Add(System.Windows.Media.Color.FromRgb(color.R, color.G, color.B));
 			}
 
-			BitmapPalette pallette = new BitmapPalette(colors);
+			BitmapPalette palette = new BitmapPalette(colors);
 
 			BitmapData bmdata = resimage.LockBits(new System.Drawing.Rectangle(0, 0, resimage.Width, resimage.Height),
 			                                      ImageLockMode.ReadOnly, resimage.PixelFormat);
@@ -1064,7 +1064,7 @@ namespace NewsPaper
 			                          resimage.Height,
 			                          resimage.HorizontalResolution,
 			                          resimage.VerticalResolution,
-			                          pf, pallette,
+			                          pf, palette,
 			                          bmdata.Scan0,
 			                          bmdata.Stride * bmdata.Height,
 			                          bmdata.Stride);

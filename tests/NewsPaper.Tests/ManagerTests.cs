@@ -210,7 +210,7 @@ namespace NewsPaper.Tests
 		{
 			Open(Picture(64, 24, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
 			NewsPaperManager.DrawSetting ds = Setting();
-			ds.antiarias = true;
+			ds.antialias = true;
 
 			Bitmap res = Create(ds);
 			Assert.Equal(PixelFormat.Format8bppIndexed, res.PixelFormat);
@@ -292,7 +292,7 @@ namespace NewsPaper.Tests
 			Assert.Equal(new[] { back.ToArgb(), fore.ToArgb() }, Array.ConvertAll(manager.ResultImage.Palette.Entries, c => c.ToArgb()));
 
 			NewsPaperManager.DrawSetting ds = Setting();
-			ds.antiarias = true;
+			ds.antialias = true;
 			Create(ds);
 			manager.ConvertColor(fore, back);
 			System.Drawing.Color[] entries = manager.ResultImage.Palette.Entries;
@@ -308,11 +308,11 @@ namespace NewsPaper.Tests
 		[InlineData(ImageType.JPEG, 90, true)]
 		[InlineData(ImageType.TIFF, TiffCompressOption.None, true)]
 		[InlineData(ImageType.HDP, 0.9f, true)]
-		public void Save_WritesEachType(ImageType type, object option, bool antiarias)
+		public void Save_WritesEachType(ImageType type, object option, bool antialias)
 		{
 			Open(Picture(40, 30, System.Drawing.Color.Black, System.Drawing.Color.White), ImageFormat.Bmp);
 			NewsPaperManager.DrawSetting ds = Setting();
-			ds.antiarias = antiarias;
+			ds.antialias = antialias;
 			Create(ds);
 			manager.ConvertColor(System.Drawing.Color.Black, System.Drawing.Color.White);
 			string path = Path.Combine(dir, "out." + type);
