@@ -411,7 +411,7 @@ namespace NewsPaper
 			DrawSetting ds = (DrawSetting)e.Argument;
 
 			// Set a newspaper screen pixel format
-			PixelFormat pf = (PixelFormat)(ds.antialias ? 198659 : 196865);
+			PixelFormat pf = (ds.antialias ? PixelFormat.Format8bppIndexed : PixelFormat.Format1bppIndexed);
 			resimage = new Bitmap(gray_width, gray_height, pf);
 
 			// result image -> unit to point
