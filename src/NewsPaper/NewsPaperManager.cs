@@ -464,12 +464,12 @@ namespace NewsPaper
 				double FORE_R, FORE_G, FORE_B;
 				double dR, dG, dB;
 				
-				BACK_R = (double)backcolor.R;
-				BACK_G = (double)backcolor.G;
-				BACK_B = (double)backcolor.B;
-				FORE_R = (double)forecolor.R;
-				FORE_G = (double)forecolor.G;
-				FORE_B = (double)forecolor.B;
+				BACK_R = backcolor.R;
+				BACK_G = backcolor.G;
+				BACK_B = backcolor.B;
+				FORE_R = forecolor.R;
+				FORE_G = forecolor.G;
+				FORE_B = forecolor.B;
 
 				dR = (FORE_R - BACK_R) / 256;
 				dG = (FORE_G - BACK_G) / 256;
@@ -480,7 +480,7 @@ namespace NewsPaper
 				B = BACK_B;
 				for (int i = 0; i < 256; i++)
 				{
-					tempcp.Entries[i] = System.Drawing.Color.FromArgb((int)(byte)R, (int)(byte)G, (int)(byte)B);
+					tempcp.Entries[i] = System.Drawing.Color.FromArgb((byte)R, (byte)G, (byte)B);
 					R += dR;
 					G += dG;
 					B += dB;
@@ -502,7 +502,6 @@ namespace NewsPaper
 			int rad = (int)(dr + 0.5);
 
 			int count = 0;
-			int rx = 0; // extra part from left (0 or 1)
 			int ry = 0; // extra part to the bottom (0 or 1)
 
 			double tempD = 0.0;
@@ -538,7 +537,7 @@ namespace NewsPaper
 			}
 			
 			// Convert 'Brightness' to double value, 0~1
-			double dB = (double)brightness / count;
+			double dB = brightness / count;
 			double cR = (ds.maxdot - ds.mindot) * dB + ds.mindot;
 
 			/* bipolarization */
@@ -695,7 +694,7 @@ namespace NewsPaper
 				// 가로가 길때
 				if (cx != x1)
 				{
-					dR = (double)(cy - y1) / (double)(cx - x1);
+					dR = (double)(cy - y1) / (cx - x1);
 				}
 			}
 			else
@@ -703,7 +702,7 @@ namespace NewsPaper
 				// 세로가 길때
 				if (cy != y1)
 				{
-					dR = (double)(cx - x1) / (double)(cy - y1);
+					dR = (double)(cx - x1) / (cy - y1);
 				}
 			}
 			
@@ -890,7 +889,7 @@ namespace NewsPaper
 			}
 
 			// Convert 'Brightness' to double value, 0~1
-			double dB = (double)brightness / count;
+			double dB = brightness / count;
 			double cR = (ds.maxdot - ds.mindot) * dB + ds.mindot;
 
 			/* bipolarization */

@@ -187,7 +187,7 @@ namespace BrameRel.Control
                 }
                 thumb_rc.X = mousex - thumb_rc.Width / 2;
                 mousex = mousex - track_rc.Left;
-                float f = (float)(Maximum - Minimum) / (float)track_rc.Width;
+                float f = (float)(Maximum - Minimum) / track_rc.Width;
                 spos = (int)(f * mousex + 0.5f) + Minimum;
                 numPos.Value = spos;
             }
@@ -201,8 +201,7 @@ namespace BrameRel.Control
         {
             if (thumbclicked)
             {
-                Point pt = e.Location;
-                if (pt.X > track_rc.X)
+                if (e.Location.X > track_rc.X)
                 {
                     if (e.Location.X < (track_rc.Right - thumb_rc.Width))
                     {
@@ -238,7 +237,7 @@ namespace BrameRel.Control
         private void MoveThumbPosition()
         {
             spos = (int)numPos.Value;
-            float f = (float)track_rc.Width / (float)(Maximum - Minimum);
+            float f = (float)track_rc.Width / (Maximum - Minimum);
             int z = (int)(f * (spos - Minimum) + 0.5f);
             thumb_rc.X = z + track_rc.Left - thumb_rc.Width / 2;
             Invalidate();
